@@ -76,7 +76,7 @@ public class BGMove : MonoBehaviour {
 		}
 		
 		// Wrapping runs in every state, but scrolling happens only during play.
-		if(GameControll.instance.gameState == GameControll.GameStatus.play)
+		if(GameControll.instance.gameState == GameState.PlyaerMove)
 		{
 			bg1.transform.Translate(Vector3.left*speed*Time.deltaTime);
 			bg2.transform.Translate(Vector3.left*speed*Time.deltaTime);

@@ -66,7 +66,7 @@ public class GameControll : MonoBehaviour
         {
             heroAnimator.Library = Hero2;
         }
-        else if (gameMode == GameMode.SlenderPlyaer)
+        else if (gameMode == GameMode.HideStick)
         {
             heroAnimator.Library = Hero3;
         }
@@ -123,6 +123,7 @@ public class GameControll : MonoBehaviour
         heroAnimator = player.GetComponent<tk2dSpriteAnimator>();
         heroSprite = player.GetComponent<tk2dSprite>();
         heroAnimator.Play("stand");
+        StartCoroutine("StratCarTween");
 	}
 
 	void Update()
@@ -194,12 +195,12 @@ public class GameControll : MonoBehaviour
     IEnumerator CheckLength()
     {
 
-        if (gameMode == GameMode.SlenderPlyaer)
+        if (gameMode == GameMode.HideStick)
         {
             // Gives DisplayObject's 0.2 s stick fade-in time to finish before the kick.
             yield return new WaitForSeconds(0.2f);
         }
-		// Read after the optional SlenderPlyaer delay, so the distance uses the platforms' settled
+		// Read after the optional HideStick delay, so the distance uses the platforms' settled
 		// positions.
 		g1TOg2 = ground2.transform.position.x - ground1.transform.position.x;
         
@@ -419,7 +420,7 @@ public class GameControll : MonoBehaviour
 			}
 			groundSprite.color = new Color (0,0,0,1);
 		}
-		if (gameMode == GameMode.SlenderPlyaer) {
+		if (gameMode == GameMode.HideStick) {
 			tk2dSprite stickSprite  = stick.GetComponent<tk2dSprite>();
 			for (float i = 0;i < 1;i+= .05f)
 			{
@@ -450,9 +451,9 @@ public class GameControll : MonoBehaviour
 			face.SetSprite ("表情3");
 		}
 
-		if (gameMode == GameMode.SlenderPlyaer)
+		if (gameMode == GameMode.HideStick)
 		{
-			// In SlenderPlyaer the stick is invisible while it grows, and in HideGround the target
+			// In HideStick the stick is invisible while it grows, and in HideGround the target
 			// is hidden. DisplayObject reveals it after release.
 			stick.GetComponent<tk2dSprite>().color = Color.clear;
 		}
