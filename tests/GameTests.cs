@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -135,12 +136,19 @@ public class GameTests
 		tk2dSpriteAnimator hero = Get<tk2dSpriteAnimator>("Player");
 		Assert.Equal("Hero1 stand", hero.Library.name + " " + hero.clip);
 		string[] music = { "country", "night", "sea", "snow" };
-		int background = int.Parse(Get<tk2dSprite>("bg1").spriteName);
 		AudioSource audio = GameObject.Find("BackgroundMusicController").GetComponent<AudioSource>();
-		Assert.True(audio.isPlaying && audio.loop);
-		Assert.Equal(music[background - 1], audio.clip.name);
-		Assert.Equal(background == 2, Active("moon"));
-		Assert.Equal(background == 3, Active("cloud1"));
+		HashSet<int> seen = new HashSet<int>();
+		for (int i = 0; i < 60 && seen.Count < 4; i++)
+		{
+			int background = int.Parse(Get<tk2dSprite>("bg1").spriteName);
+			Assert.True(audio.isPlaying && audio.loop);
+			Assert.Equal(music[background - 1], audio.clip.name);
+			Assert.Equal(background == 2, Active("moon"));
+			Assert.Equal(background == 3, Active("cloud1"));
+			seen.Add(background);
+			GameEventManager.TriggerGameStart();
+		}
+		Assert.Equal(4, seen.Count);
 	}
 
 	[Fact]
