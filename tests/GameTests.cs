@@ -313,19 +313,20 @@ public class GameTests
 	public void PauseStopsTimeAndMusicSwitchFlipsSoundAndIcons()
 	{
 		Play("StartNormalButton");
-		Run("send UI MusicButton");
-		Assert.Equal(0, AudioListener.volume);
-		Assert.Equal(0, CYVETOPrefs.GetInt("music", 1));
 		Run("send UI PauseButton", "down", "wait 1");
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(Active("Pause") && !Active("InGame"));
-		Assert.Equal("off", Get<tk2dSprite>("MusicButton").spriteName);
+		Assert.Equal("on", Get<tk2dSprite>("MusicButton").spriteName);
 		Assert.Equal(0, Field("stick").transform.localScale.y);
 
+		Run("send UI MusicButton", "send UI PauseButton", "send UI PauseButton");
+		Assert.Equal(0, AudioListener.volume);
+		Assert.Equal(0, CYVETOPrefs.GetInt("music", 1));
+		Assert.Equal("off", Get<tk2dSprite>("MusicButton").spriteName);
 		Run("send UI MusicButton");
 		Assert.Equal(1, AudioListener.volume);
 		Assert.Equal("on", Get<tk2dSprite>("MusicButton").spriteName);
-		Assert.Equal(3, Sounds("AudioController", "enter"));
+		Assert.Equal(5, Sounds("AudioController", "enter"));
 		Run("send UI PauseButton");
 		Assert.Equal(1, Time.timeScale);
 		Assert.True(Active("InGame") && !Active("Pause"));
