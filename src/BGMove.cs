@@ -75,7 +75,7 @@ public class BGMove : MonoBehaviour {
 			cloud2.transform.position += new Vector3(7.92f+7.92f, 0, 0);
 		}
 		
-		// Wrapping runs in every state, but scrolling happens only during play.
+		// Wrapping runs in every state, but scrolling happens only while the hero walks.
 		if(GameControll.instance.gameState == GameState.PlyaerMove)
 		{
 			bg1.transform.Translate(Vector3.left*speed*Time.deltaTime);

@@ -151,21 +151,27 @@ public class GameTests
 		Assert.Equal(4, seen.Count);
 	}
 
-	[Fact]
-	public void HardModeTipsWhileLockedAndHidesTheTargetOnceUnlocked()
+	// At the threshold the tip fades in and out and no game starts; one past it, the mode's game.
+	static void LockedThenUnlocked(string button, string total, int door, string tip, GameMode mode, string hero)
 	{
-		Restart("all", 50);
-		Run("send UI StartHardButton", "wait 0.8");
-		Assert.Equal("正常累计大于50以解锁", Text("Tips"));
+		Restart(total, door);
+		Run("send UI " + button, "wait 0.8");
+		Assert.Equal(tip, Text("Tips"));
 		Assert.True(Get<tk2dTextMesh>("Tips").color.a >= 1);
 		Run("wait 1.5");
 		Assert.Equal(0, Get<tk2dTextMesh>("Tips").color.a);
 		Assert.True(Active("Home"));
 
-		Restart("all", 51);
-		Play("StartHardButton");
-		Assert.Equal(GameMode.HideGround, GameControll.instance.gameMode);
-		Assert.Equal("Hero2", Get<tk2dSpriteAnimator>("Player").Library.name);
+		Restart(total, door + 1);
+		Play(button);
+		Assert.Equal(mode, GameControll.instance.gameMode);
+		Assert.Equal(hero, Get<tk2dSpriteAnimator>("Player").Library.name);
+	}
+
+	[Fact]
+	public void HardModeTipsWhileLockedAndHidesTheTargetOnceUnlocked()
+	{
+		LockedThenUnlocked("StartHardButton", "all", 50, "正常累计大于50以解锁", GameMode.HideGround, "Hero2");
 		tk2dSprite target = Field("ground2").GetComponent<tk2dSprite>();
 		Run("down", "wait 0.3");
 		Assert.Equal(Color.clear, target.color);
@@ -178,15 +184,7 @@ public class GameTests
 	[Fact]
 	public void SurvivalModeTipsWhileLockedAndHidesTheStickOnceUnlocked()
 	{
-		Restart("groundAll", 100);
-		Run("send UI StartSurvivalButton", "wait 0.8");
-		Assert.Equal("困难累计大于100以解锁", Text("Tips"));
-		Assert.True(Active("Home"));
-
-		Restart("groundAll", 101);
-		Play("StartSurvivalButton");
-		Assert.Equal(GameMode.HideStick, GameControll.instance.gameMode);
-		Assert.Equal("Hero3", Get<tk2dSpriteAnimator>("Player").Library.name);
+		LockedThenUnlocked("StartSurvivalButton", "groundAll", 100, "困难累计大于100以解锁", GameMode.HideStick, "Hero3");
 		tk2dSprite stick = Field("stick").GetComponent<tk2dSprite>();
 		Run("down", "wait 0.3");
 		Assert.Equal(Color.clear, stick.color);

@@ -144,13 +144,13 @@ namespace UnityEngine
 			return component;
 		}
 
-		// Adds a component; a behaviour gets Awake, then OnEnable if its object is active.
+		// Adds a component; a behaviour in the scene gets Awake, then OnEnable if its object is active.
 		internal void Attach(Component component)
 		{
 			component.gameObject = this;
 			components.Add(component);
 			MonoBehaviour behaviour = component as MonoBehaviour;
-			if (behaviour != null)
+			if (behaviour != null && Engine.objects.Contains(this))
 			{
 				Engine.behaviours.Add(behaviour);
 				behaviour.Call("Awake");
