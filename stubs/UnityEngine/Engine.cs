@@ -148,10 +148,10 @@ namespace UnityEngine
 		// Assets under src/Resources are copied beside the program; the only kind here is sound.
 		public static Object Load(string path)
 		{
-			string folder = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
-			if (Directory.Exists(folder) && Directory.GetFiles(folder, Path.GetFileName(path) + ".*").Length > 0)
+			string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
+			if (Directory.Exists(folder) && Directory.GetFiles(folder, path + ".*").Length > 0)
 			{
-				return new AudioClip(Path.GetFileName(path));
+				return new AudioClip(path);
 			}
 			return null;
 		}

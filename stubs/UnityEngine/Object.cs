@@ -395,7 +395,6 @@ namespace UnityEngine
 		{
 			MonoBehaviour copy = (MonoBehaviour)base.Copy();
 			copy.coroutines = new List<Coroutine>();
-			copy.started = false;
 			return copy;
 		}
 	}
