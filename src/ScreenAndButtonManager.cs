@@ -231,7 +231,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
 	        LocalRank ();
 		}
 
-        if (screemHelp.activeInHierarchy) {                             //教程界面
+        if (screemHelp.activeInHierarchy && Input.GetMouseButtonDown(0)) {  //教程界面
             EffectMusicController.Instance.Play(enter);             
             screemHelp.SetActive(false);
             screenHome.SetActive(true);

@@ -335,7 +335,9 @@ public class GameTests
 	{
 		Run("send UI HelpButton");
 		Assert.True(Active("HelpPage") && !Active("Home"));
-		Run("wait 0");
+		Run("wait 1");
+		Assert.True(Active("HelpPage") && !Active("Home"));
+		Run("down", "wait 0");
 		Assert.True(Active("Home") && !Active("HelpPage"));
 
 		Run("send UI ShareButton", "send UI FeedBackButton", "send UI RankButton");
