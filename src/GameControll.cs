@@ -123,7 +123,7 @@ public class GameControll : MonoBehaviour
         heroAnimator = player.GetComponent<tk2dSpriteAnimator>();
         heroSprite = player.GetComponent<tk2dSprite>();
         heroAnimator.Play("stand");
-        StartCoroutine("StratCarTween");
+        StartCoroutine("BeforeStartTween");
 	}
 
 	void Update()
@@ -296,7 +296,7 @@ public class GameControll : MonoBehaviour
 			isStart = false;
 			
 			
-			float disance = ground2.transform.position.x - ground1.transform.position.x;
+			float distance = ground2.transform.position.x - ground1.transform.position.x;
 
 			// Only one platform is named "old" at a time. The previous one is destroyed before the
 			// current ground1 is renamed, so at most three platforms exist.
@@ -319,7 +319,7 @@ public class GameControll : MonoBehaviour
 
 			Debug.Log ("视角移动");
 
-			iTween.MoveAdd (groundtemp.gameObject, iTween.Hash ("x",-disance, "time",0.8f,"easetype",iTween.EaseType.easeOutCubic));
+			iTween.MoveAdd (groundtemp.gameObject, iTween.Hash ("x",-distance, "time",0.8f,"easetype",iTween.EaseType.easeOutCubic));
 			iTween.MoveTo (ground1.gameObject, iTween.Hash ("x",-1.5f, "time",0.8f,"easetype",iTween.EaseType.easeOutCubic));
 			// The target's lower bound keeps the new platform's left side clear of ground1,
 			// assuming platforms are centred with a width equal to scale.x. Example: width 1 gives
@@ -431,7 +431,7 @@ public class GameControll : MonoBehaviour
 		}
 	}
 
-	IEnumerator StratCarTween()
+	IEnumerator BeforeStartTween()
 	{
 		while (gameState == GameState.beforStart) {
 			iTween.ScaleAdd (player, iTween.Hash ("y", 0.1f, "time", 0.15f));

@@ -57,7 +57,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
     /// <summary>
     /// True only during the 0.5 s window after a first Escape press.
     /// </summary>
-    private bool isReadQuit = false;
+    private bool isReadyToQuit = false;
 
     //for bubbles in first scene,which as startbutton,normalbutton and hardbutton.
     public GameObject startButton;
@@ -70,7 +70,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
     /// Without the pairing, a re-enabled object would run GameStart/GameOver twice.
     /// </summary>
     private void OnEnable() {
-        isReadQuit = false;
+        isReadyToQuit = false;
         isFirst = true;
         GameEventManager.GameStart += GameStart;
         GameEventManager.GameOver += GameOver;
@@ -216,10 +216,10 @@ public class ScreenAndButtonManager : MonoBehaviour {
     private void Update() {
         // The first press arms a 0.5 s window, and a second press inside it quits.
         if (Input.GetKeyDown(KeyCode.Escape)) {                                //检测Esc输入
-            if (isReadQuit) {
+            if (isReadyToQuit) {
                 Application.Quit();
             } else {
-                StartCoroutine(ReadQuit());
+                StartCoroutine(ReadyToQuit());
             }
         }
 
@@ -350,10 +350,10 @@ public class ScreenAndButtonManager : MonoBehaviour {
         isFirst = true;
     }
 
-    System.Collections.IEnumerator ReadQuit() {
-        isReadQuit = true;
+    System.Collections.IEnumerator ReadyToQuit() {
+        isReadyToQuit = true;
         yield return new WaitForSeconds(0.5f);
-        isReadQuit = false;
+        isReadyToQuit = false;
     }
 
     /// <summary>
