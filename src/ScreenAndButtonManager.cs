@@ -49,10 +49,10 @@ public class ScreenAndButtonManager : MonoBehaviour {
     private string musicOnName;
     private string musicOffName;
     /// <summary>
-    /// Busy flag shared by the transition and tip coroutines. It is false while one runs, so
+    /// Idle flag shared by the transition and tip coroutines. It is false while one runs, so
     /// repeated taps are ignored until it is restored to true.
     /// </summary>
-    private bool isFirst;
+    private bool isIdle;
     private bool isRanked = false;
     /// <summary>
     /// True only during the 0.5 s window after a first Escape press.
@@ -71,7 +71,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
     /// </summary>
     private void OnEnable() {
         isReadyToQuit = false;
-        isFirst = true;
+        isIdle = true;
         GameEventManager.GameStart += GameStart;
         GameEventManager.GameOver += GameOver;
     }
@@ -244,12 +244,12 @@ public class ScreenAndButtonManager : MonoBehaviour {
 
     /// <summary>
     /// Hides the start bubble, tints each mode button by its lock state, then pops the buttons out.
-    /// isFirst ends as true even when the body was skipped.
+    /// isIdle ends as true even when the body was skipped.
     /// </summary>
     System.Collections.IEnumerator StartButtonTween() {
-        if (isFirst) {
+        if (isIdle) {
             EffectMusicController.Instance.Play(enter);
-            isFirst = false;
+            isIdle = false;
 
             iTween.ScaleTo(startButton, iTween.Hash("scale", new Vector3(0, 0, 0), "time", 0.4f, "easetype", iTween.EaseType.easeInBack));
             yield return new WaitForSeconds(0.3f);
@@ -287,7 +287,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
             iTween.ScaleAdd(sirvivalButton, iTween.Hash("amount", new Vector3(0.05f, 0.05f, 0), "time", Random.Range(1.3f, 2f), "easetype", iTween.EaseType.easeInOutSine, "looptype", iTween.LoopType.pingPong));
         }
 
-        isFirst = true;
+        isIdle = true;
     }
 
     private void Retry() {                      //重试比较简单，不需要磨蹭，直接
@@ -298,7 +298,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
         if (CYVETOPrefs.GetInt("all", 0) > hardDoor) {
             GameControll.instance.gameMode = GameMode.HideGround;
             StartCoroutine("StartButtonIE");
-        } else if (isFirst) {
+        } else if (isIdle) {
             tips.text = "正常累计大于" + hardDoor + "以解锁";
             StartCoroutine("ShowTip");
             Debug.Log("<50");
@@ -315,7 +315,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
         if (CYVETOPrefs.GetInt("groundAll", 0) > survivalDoor) {
             GameControll.instance.gameMode = GameMode.HideStick;
             StartCoroutine("StartButtonIE");
-        } else if (isFirst) {
+        } else if (isIdle) {
             tips.text = "困难累计大于" + survivalDoor + "以解锁";
             StartCoroutine("ShowTip");
             Debug.Log("<100");
@@ -327,7 +327,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
     /// way.
     /// </summary>
     System.Collections.IEnumerator ShowTip() {
-        isFirst = false;
+        isIdle = false;
         tips.color = new Color(0, 0, 0, 0);
 
         for (float i = 0; i < 1.0f; i += 0.05f) {
@@ -347,7 +347,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
 
         tips.color = new Color(0, 0, 0, 0);
 
-        isFirst = true;
+        isIdle = true;
     }
 
     System.Collections.IEnumerator ReadyToQuit() {
@@ -363,9 +363,9 @@ public class ScreenAndButtonManager : MonoBehaviour {
     /// </summary>
     System.Collections.IEnumerator StartButtonIE() {
         Debug.Log("startbuttonIE");
-        if (isFirst) {
+        if (isIdle) {
             EffectMusicController.Instance.Play(enter);
-            isFirst = false;
+            isIdle = false;
 
             for (float i = 0; i < 1.0f; i += Time.deltaTime * 3) {
                 blackBG.color = new Color(0, 0, 0, i);
@@ -381,7 +381,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
                 yield return new WaitForEndOfFrame();
             }
 
-            isFirst = true;
+            isIdle = true;
         }
     }
 
@@ -392,8 +392,8 @@ public class ScreenAndButtonManager : MonoBehaviour {
     }
 
     System.Collections.IEnumerator BackHomeButtonIE() {
-        if (isFirst) {
-            isFirst = false;
+        if (isIdle) {
+            isIdle = false;
 
             for (float i = 0; i < 1.0f; i += Time.deltaTime * 3) {
                 blackBG.color = new Color(0, 0, 0, i);
@@ -410,7 +410,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
                 yield return new WaitForEndOfFrame();
             }
 
-            isFirst = true;
+            isIdle = true;
         }
     }
 
@@ -419,8 +419,8 @@ public class ScreenAndButtonManager : MonoBehaviour {
     /// StartButtonIE, with GameOver fired while the screen is black.
     /// </summary>
     public System.Collections.IEnumerator GameOverIE() {
-        if (isFirst) {
-            isFirst = false;
+        if (isIdle) {
+            isIdle = false;
 
             for (float i = 0; i < 1.0f; i += Time.deltaTime * 3) {
                 blackBG.color = new Color(0, 0, 0, i);
@@ -436,7 +436,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
                 yield return new WaitForEndOfFrame();
             }
 
-            isFirst = true;
+            isIdle = true;
         }
     }
 
