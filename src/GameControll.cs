@@ -319,12 +319,12 @@ public class GameControll : MonoBehaviour
 
 			Debug.Log ("视角移动");
 
-			iTween.MoveAdd (groundtemp.gameObject, iTween.Hash ("x",-distance, "time",0.8f,"easetype",iTween.EaseType.easeOutCubic));
-			iTween.MoveTo (ground1.gameObject, iTween.Hash ("x",-1.5f, "time",0.8f,"easetype",iTween.EaseType.easeOutCubic));
+			iTween.MoveAdd (groundtemp, iTween.Hash ("x",-distance, "time",0.8f,"easetype",iTween.EaseType.easeOutCubic));
+			iTween.MoveTo (ground1, iTween.Hash ("x",-1.5f, "time",0.8f,"easetype",iTween.EaseType.easeOutCubic));
 			// The target's lower bound keeps the new platform's left side clear of ground1,
 			// assuming platforms are centred with a width equal to scale.x. Example: width 1 gives
 			// a range of 0.8 to 3.1.
-			iTween.MoveTo (ground2.gameObject, iTween.Hash ("x",Random.Range(-1.5f + ground2.transform.localScale.x + 0.3f,3.1f), "time",0.8f,"easetype",iTween.EaseType.easeOutCubic));
+			iTween.MoveTo (ground2, iTween.Hash ("x",Random.Range(-1.5f + ground2.transform.localScale.x + 0.3f,3.1f), "time",0.8f,"easetype",iTween.EaseType.easeOutCubic));
 
 			EffectMusicController.Instance.Play(score);
 

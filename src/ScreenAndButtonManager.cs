@@ -266,8 +266,8 @@ public class ScreenAndButtonManager : MonoBehaviour {
                 sirvivalButton.GetComponent<tk2dSprite>().color = Color.gray;
             }
 
-            Debug.Log(("hard" + hardButton.GetComponent<tk2dSprite>().color));
-            Debug.Log(("sir" + sirvivalButton.GetComponent<tk2dSprite>().color));
+            Debug.Log("hard" + hardButton.GetComponent<tk2dSprite>().color);
+            Debug.Log("sir" + sirvivalButton.GetComponent<tk2dSprite>().color);
             Debug.Log(CYVETOPrefs.GetInt("all", 0));
 
             //three difficulty mode come out slowly 缓出效果设置
