@@ -132,7 +132,7 @@ public class GameControll : MonoBehaviour
 		// length can overshoot 8 by one frame's growth.
 		if (isGrow&&stick.transform.localScale.y <= 8)
 		{
-			stick.transform.localScale += new Vector3(0,1,0) * stickSpeed * Time.deltaTime;
+			stick.transform.localScale += Vector3.up * stickSpeed * Time.deltaTime;
 		}
 		if (Input.GetMouseButtonDown (0) && gameState == GameState.couldTouch)
 		{

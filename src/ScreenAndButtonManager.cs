@@ -91,7 +91,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
         // Stops every running tween, including the endless pingPong on the mode buttons, before
         // the screen fades.
         iTween.Stop();
-        iTween.ValueTo(blackBG.gameObject, iTween.Hash("from", new Color(0, 0, 0, 0), "to", new Color(0, 0, 0, 1), "time", 0.3f,
+        iTween.ValueTo(blackBG.gameObject, iTween.Hash("from", Color.clear, "to", new Color(0, 0, 0, 1), "time", 0.3f,
             "onupdate", "BlackColor"));
 
         screenHome.SetActive(false);
@@ -251,7 +251,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
             EffectMusicController.Instance.Play(enter);
             isIdle = false;
 
-            iTween.ScaleTo(startButton, iTween.Hash("scale", new Vector3(0, 0, 0), "time", 0.4f, "easetype", iTween.EaseType.easeInBack));
+            iTween.ScaleTo(startButton, iTween.Hash("scale", Vector3.zero, "time", 0.4f, "easetype", iTween.EaseType.easeInBack));
             yield return new WaitForSeconds(0.3f);
 
             if (CYVETOPrefs.GetInt("all", 0) > hardDoor) {   //困难模式未解锁，通过累计分数设置
@@ -328,7 +328,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
     /// </summary>
     System.Collections.IEnumerator ShowTip() {
         isIdle = false;
-        tips.color = new Color(0, 0, 0, 0);
+        tips.color = Color.clear;
 
         for (float i = 0; i < 1.0f; i += 0.05f) {
             tips.color = new Color(0, 0, 0, i);
@@ -345,7 +345,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
             yield return new WaitForSeconds(0.02f);
         }
 
-        tips.color = new Color(0, 0, 0, 0);
+        tips.color = Color.clear;
 
         isIdle = true;
     }
