@@ -170,10 +170,10 @@ public class ScreenAndButtonManager : MonoBehaviour {
 
         // The home total is the sum of the three per-mode totals, e.g. 40 + 12 + 3 = 55.
         int all = CYVETOPrefs.GetInt("all", 0) + CYVETOPrefs.GetInt("groundAll", 0) + CYVETOPrefs.GetInt("stickAll", 0);            //累计分数
-        textBestScoreInHome.text = "共计：" + all + "";
-        allnormalText.text = "累计：" + CYVETOPrefs.GetInt("all", 0) + "";
-        allGroundText.text = "累计：" + CYVETOPrefs.GetInt("groundAll", 0) + "";
-        allStickText.text = "累计：" + CYVETOPrefs.GetInt("stickAll", 0) + "";
+        textBestScoreInHome.text = "共计：" + all;
+        allnormalText.text = "累计：" + CYVETOPrefs.GetInt("all", 0);
+        allGroundText.text = "累计：" + CYVETOPrefs.GetInt("groundAll", 0);
+        allStickText.text = "累计：" + CYVETOPrefs.GetInt("stickAll", 0);
 
         InitMusicButton("on", "off");                                                                                   //音量开关贴图
         Debug.Log("此处音量开关图片赋值");
@@ -246,7 +246,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
     /// Hides the start bubble, tints each mode button by its lock state, then pops the buttons out.
     /// isIdle ends as true even when the body was skipped.
     /// </summary>
-    System.Collections.IEnumerator StartButtonTween() {
+    IEnumerator StartButtonTween() {
         if (isIdle) {
             EffectMusicController.Instance.Play(enter);
             isIdle = false;
@@ -326,7 +326,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
     /// Fades in over 20 steps of 0.02 s (about 0.4 s), holds for 0.5 s, then fades out the same
     /// way.
     /// </summary>
-    System.Collections.IEnumerator ShowTip() {
+    IEnumerator ShowTip() {
         isIdle = false;
         tips.color = Color.clear;
 
@@ -350,7 +350,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
         isIdle = true;
     }
 
-    System.Collections.IEnumerator ReadyToQuit() {
+    IEnumerator ReadyToQuit() {
         isReadyToQuit = true;
         yield return new WaitForSeconds(0.5f);
         isReadyToQuit = false;
@@ -361,7 +361,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
     /// is covered so the screen swap stays hidden. It advances on scaled time, so it only
     /// progresses while Time.timeScale is nonzero.
     /// </summary>
-    System.Collections.IEnumerator StartButtonIE() {
+    IEnumerator StartButtonIE() {
         Debug.Log("startbuttonIE");
         if (isIdle) {
             EffectMusicController.Instance.Play(enter);
@@ -391,7 +391,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
         StartCoroutine("BackHomeButtonIE");
     }
 
-    System.Collections.IEnumerator BackHomeButtonIE() {
+    IEnumerator BackHomeButtonIE() {
         if (isIdle) {
             isIdle = false;
 
@@ -418,7 +418,7 @@ public class ScreenAndButtonManager : MonoBehaviour {
     /// Public so game code can start it. It follows the same cover–trigger–uncover order as
     /// StartButtonIE, with GameOver fired while the screen is black.
     /// </summary>
-    public System.Collections.IEnumerator GameOverIE() {
+    public IEnumerator GameOverIE() {
         if (isIdle) {
             isIdle = false;
 
